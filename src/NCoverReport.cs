@@ -47,7 +47,7 @@ namespace NCover.CommandLine
                 // process here, so the code below is not reached.
                 System.Environment.Exit(-2);
             }
-            else if (coverage < action.Minimum + (decimal).1)
+            else if (coverage < action.Minimum + 0.1m)
             {
                 System.Console.Error.WriteLine(
                     string.Format(
